@@ -1,0 +1,121 @@
+// Stand-in for UnityEngine's built-in components and assets: Sprite and AudioClip (named
+// placeholders), AudioSource, Animator (its parameters kept and readable), NavMeshAgent (moves
+// toward its destination each frame until stopped), ParticleSystem, Collider and Camera.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Sprite : Object
+	{
+		public Sprite(string name) { this.name = name; }
+	}
+
+	public class AudioClip : Object
+	{
+		public AudioClip(string name) { this.name = name; }
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public bool loop;
+		public bool mute;
+		public float volume = 1f;
+		[NonSerialized] bool playing;
+
+		public bool isPlaying { get { return playing; } }
+		public void Play() { playing = clip != null; Log("Play " + clip); }
+		public void Stop() { if (playing) Log("Stop " + clip); playing = false; }
+		public void Pause() { if (playing) Log("Pause " + clip); playing = false; }
+		public void UnPause() { playing = clip != null; Log("UnPause " + clip); }
+		public void PlayOneShot(AudioClip oneShot, float volumeScale) { Log("PlayOneShot " + oneShot); }
+		public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
+
+		void Log(string what) { if (!mute) Debug.Log("[AudioSource " + name + "] " + what); }
+	}
+
+	public struct AnimatorStateInfo
+	{
+		public int fullPathHash;
+		public float normalizedTime;
+	}
+
+	public struct AnimatorTransitionInfo
+	{
+		public int fullPathHash;
+		public float normalizedTime;
+	}
+
+	public class Animator : Behaviour
+	{
+		[NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		[NonSerialized] readonly List<string> triggers = new List<string>();
+
+		public void SetBool(string name, bool value) { parameters[name] = value; }
+		public void SetInteger(string name, int value) { parameters[name] = value; }
+		public void SetFloat(string name, float value) { parameters[name] = value; }
+		public void SetTrigger(string name) { triggers.Add(name); }
+		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
+		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
+		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
+
+		/// <summary>The triggers set so far, oldest first.</summary>
+		public IList<string> Triggers { get { return triggers; } }
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+		public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return new AnimatorTransitionInfo(); }
+	}
+
+	public class NavMeshAgent : Behaviour
+	{
+		public float speed = 3.5f;
+		public float stoppingDistance;
+		[NonSerialized] Vector3 destination;
+		[NonSerialized] bool hasPath, stopped;
+
+		public bool SetDestination(Vector3 target)
+		{
+			destination = target;
+			hasPath = true;
+			return true;
+		}
+
+		// Once stopped, the agent stays stopped until Resume.
+		public void Stop() { stopped = true; }
+		public void Resume() { stopped = false; }
+		public bool isStopped { get { return stopped; } }
+
+		void Update()
+		{
+			if (!hasPath || stopped) return;
+			transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
+		}
+	}
+
+	public class ParticleSystem : Component
+	{
+		[NonSerialized] bool playing;
+		public bool isPlaying { get { return playing; } }
+		public void Play() { playing = true; }
+		public void Stop() { playing = false; }
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+	}
+
+	public class Camera : Behaviour
+	{
+		public static Camera main
+		{
+			get
+			{
+				GameObject go = GameObject.FindGameObjectWithTag("MainCamera");
+				return go == null ? null : go.GetComponent<Camera>();
+			}
+		}
+	}
+}

@@ -1,0 +1,160 @@
+// Stand-in for VoxelBusters' native plugins (device services, not rebuilt): network connectivity from
+// the machine's state; local notifications delivered once their fire date has passed; remote
+// registration answered with an error (no push service here); a WebView that fetches its address
+// for real; sharing and the popover log what they are given.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Net.NetworkInformation;
+using System.Threading.Tasks;
+using UnityEngine;
+
+namespace VoxelBusters.Utility
+{
+	[AttributeUsage(AttributeTargets.Field)]
+	public class EnumMaskFieldAttribute : Attribute
+	{
+		public EnumMaskFieldAttribute(Type enumType) { }
+	}
+}
+
+namespace VoxelBusters.NativePlugins
+{
+	public static class NPBinding
+	{
+		public static readonly UI UI = new UI();
+		public static readonly Sharing Sharing = new Sharing();
+		public static readonly NetworkConnectivity NetworkConnectivity = new NetworkConnectivity();
+		public static readonly NotificationService NotificationService = new NotificationService();
+	}
+
+	public class UI
+	{
+		public void SetPopoverPointAtLastTouchPosition() { Debug.Log("[NativePlugins] popover at the last touch"); }
+	}
+
+	public class Sharing
+	{
+		public delegate void SharingCompletion(string result);
+
+		public void ShareURLOnSocialNetwork(string message, string url, SharingCompletion onCompletion)
+		{
+			Debug.Log("[NativePlugins] share \"" + message + "\" " + url);
+		}
+	}
+
+	public class NetworkConnectivity
+	{
+		public delegate void NetworkConnectivityChanged(bool isConnected);
+		public static event NetworkConnectivityChanged NetworkConnectivityChangedEvent;
+
+		public bool IsConnected { get; private set; }
+
+		public void Initialise()
+		{
+			IsConnected = NetworkInterface.GetIsNetworkAvailable();
+			NetworkChange.NetworkAvailabilityChanged += (sender, e) => Host.Post(() => Raise(e.IsAvailable));
+			Raise(IsConnected);
+		}
+
+		void Raise(bool connected)
+		{
+			IsConnected = connected;
+			if (NetworkConnectivityChangedEvent != null) NetworkConnectivityChangedEvent(connected);
+		}
+	}
+
+	[Flags]
+	public enum NotificationType { None = 0, Badge = 1, Sound = 2, Alert = 4 }
+
+	public class CrossPlatformNotification
+	{
+		public class AndroidSpecificProperties
+		{
+			public string ContentTitle, TickerText, Tag, LargeIcon;
+		}
+
+		public DateTime FireDate;
+		public string AlertBody;
+		public AndroidSpecificProperties AndroidProperties;
+
+		public override string ToString()
+		{
+			return "[Notification: " + AlertBody + (AndroidProperties != null ? " / " + AndroidProperties.ContentTitle : "") + " at " + FireDate.ToString("HH:mm:ss") + "]";
+		}
+	}
+
+	public class NotificationService
+	{
+		public delegate void RegisterForRemoteNotificationCompletion(string deviceToken, string error);
+		public delegate void ReceivedNotificationResponse(CrossPlatformNotification notification);
+
+		public static event RegisterForRemoteNotificationCompletion DidFinishRegisterForRemoteNotificationEvent;
+		public static event ReceivedNotificationResponse DidReceiveRemoteNotificationEvent;
+		public static event ReceivedNotificationResponse DidReceiveLocalNotificationEvent;
+
+		readonly List<CrossPlatformNotification> scheduled = new List<CrossPlatformNotification>();
+		public void RegisterNotificationTypes(NotificationType types)
+		{
+			Debug.Log("[NativePlugins] notification types " + types);
+		}
+
+		public void RegisterForRemoteNotifications()
+		{
+			if (DidFinishRegisterForRemoteNotificationEvent != null)
+				DidFinishRegisterForRemoteNotificationEvent(null, "no push notification service on this machine");
+		}
+
+		public string ScheduleLocalNotification(CrossPlatformNotification notification)
+		{
+			if (scheduled.Count == 0) Host.EveryFrame(Deliver);
+			scheduled.Add(notification);
+			Debug.Log("[NativePlugins] scheduled " + notification);
+			return scheduled.Count.ToString();
+		}
+
+		void Deliver()
+		{
+			foreach (CrossPlatformNotification due in scheduled.Where(n => n.FireDate <= DateTime.Now).ToList())
+			{
+				scheduled.Remove(due);
+				if (DidReceiveLocalNotificationEvent != null) DidReceiveLocalNotificationEvent(due);
+			}
+		}
+	}
+
+	public class WebView : MonoBehaviour
+	{
+		public delegate void WebViewFinishLoad(WebView webview);
+		public delegate void WebViewFailLoad(WebView webview, string error);
+
+		public static event WebViewFinishLoad DidFinishLoadEvent;
+		public static event WebViewFailLoad DidFailLoadWithErrorEvent;
+
+		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+
+		public Rect Frame;
+		[NonSerialized] public string Content;
+
+		/// <summary>Fetches the address; the finish or fail event comes in a later frame.</summary>
+		public void LoadRequest(string url)
+		{
+			Task<string> fetch = client.GetStringAsync(url);
+			fetch.ContinueWith(t => Host.Post(() =>
+			{
+				if (t.IsFaulted)
+				{
+					if (DidFailLoadWithErrorEvent != null) DidFailLoadWithErrorEvent(this, t.Exception.GetBaseException().Message);
+				}
+				else
+				{
+					Content = t.Result;
+					if (DidFinishLoadEvent != null) DidFinishLoadEvent(this);
+				}
+			}));
+		}
+
+		public void Show() { Debug.Log("[WebView] shown: " + (Content ?? "").Length + " characters"); }
+	}
+}
