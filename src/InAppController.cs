@@ -153,9 +153,7 @@ public class InAppController : MonoBehaviour {
 
     public void onFreeCandiesClicked()
     {
-        // This assigns the gold handler, so watching this video grants gold; onFreeCandiesReward
-        // is not hooked up in the shown code.
-        HeyzapController.onFreeGoldReward = onFreeGoldsReward;
+        HeyzapController.onFreeGoldReward = onFreeCandiesReward;
         HeyzapController.controller.displayRewardedVideo();
     }
 

@@ -35,7 +35,7 @@ public class MapController : MonoBehaviour {
 
 
     void Start () {
-        if(PlayerPrefsPlus.Instance.GetBool(EKeys.KEY_SHOW_ADS.ToString()))
+        if(PlayerPrefsPlus.Instance.GetBool(EKeys.KEY_SHOW_AD.ToString()))
         {
             HeyzapController.controller.displayInterstitalAd();
         }

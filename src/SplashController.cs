@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using I2.Loc;
+using AssemblyCSharp;
 
 public class SplashController : MonoBehaviour {
 

@@ -22,13 +22,13 @@ namespace UnityEngine
 		public bool loop;
 		public bool mute;
 		public float volume = 1f;
-		[NonSerialized] bool playing;
+		[NonSerialized] bool playing, paused;
 
 		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = clip != null; Log("Play " + clip); }
-		public void Stop() { if (playing) Log("Stop " + clip); playing = false; }
-		public void Pause() { if (playing) Log("Pause " + clip); playing = false; }
-		public void UnPause() { playing = clip != null; Log("UnPause " + clip); }
+		public void Play() { playing = clip != null; paused = false; Log("Play " + clip); }
+		public void Stop() { if (playing) Log("Stop " + clip); playing = paused = false; }
+		public void Pause() { if (playing) { Log("Pause " + clip); paused = true; } playing = false; }
+		public void UnPause() { if (!paused) return; playing = true; paused = false; Log("UnPause " + clip); }
 		public void PlayOneShot(AudioClip oneShot, float volumeScale) { Log("PlayOneShot " + oneShot); }
 		public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
 

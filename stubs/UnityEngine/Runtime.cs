@@ -140,13 +140,20 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Reads and writes public and [SerializeField] fields; enums as numbers or names.</summary>
+	/// <summary>Reads and writes public fields; enums as numbers or names; a sprite or audio clip
+	/// as the name of its placeholder.</summary>
 	public static class JsonUtility
 	{
+		class PlaceholderConverter<T> : JsonConverter<T> where T : Object
+		{
+			public override T Read(ref Utf8JsonReader reader, Type type, JsonSerializerOptions o) { return (T)Activator.CreateInstance(type, reader.GetString()); }
+			public override void Write(Utf8JsonWriter writer, T value, JsonSerializerOptions o) { writer.WriteStringValue(value.name); }
+		}
+
 		static readonly JsonSerializerOptions options = new JsonSerializerOptions
 		{
 			IncludeFields = true,
-			Converters = { new JsonStringEnumConverter() },
+			Converters = { new JsonStringEnumConverter(), new PlaceholderConverter<Sprite>(), new PlaceholderConverter<AudioClip>() },
 			ReadCommentHandling = JsonCommentHandling.Skip,
 			AllowTrailingCommas = true
 		};
