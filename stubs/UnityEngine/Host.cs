@@ -206,7 +206,7 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Report(e.InnerException); }
 		}
 
-		internal static void Report(Exception e)
+		public static void Report(Exception e)
 		{
 			Exceptions.Add(e);
 			Console.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
