@@ -43,8 +43,8 @@ public static partial class Scenes
 		});
 		Make.Add<SoundManager>(managers, new
 		{
-			musicSource = Make.Add<AudioSource>(Make.Obj("Music", managers)),
-			sfxSource = Make.Add<AudioSource>(Make.Obj("Sfx", managers)),
+			musicSource = Make.Add<AudioSource>(Make.Obj("MusicSource", managers)),
+			sfxSource = Make.Add<AudioSource>(Make.Obj("SfxSource", managers)),
 			musicClips = Make.Clips<EGameMusic>(),
 			sfxClips = Make.Clips<EGameSfx>()
 		});
