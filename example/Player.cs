@@ -90,7 +90,8 @@ public static class Player
 
 	static void Hit(string tag, float amount)
 	{
-		GameObject target = GameObject.FindGameObjectWithTag(tag);
+		// Only what can be hit: a dead enemy's colliders are off.
+		GameObject target = GameObject.FindGameObjectsWithTag(tag).FirstOrDefault(go => go.GetComponents<Collider>().All(c => c.enabled));
 		if (target == null) { Console.WriteLine("nothing active tagged " + tag); return; }
 		EventHandler.ExecuteEvent<float, Vector3, Vector3>(target, "Damage", amount, target.transform.position, Vector3.zero);
 	}

@@ -18,11 +18,14 @@ public static partial class Scenes
 		Host.Reset();
 		PlayerPrefs.UseFile(prefsFile);
 		Resources.folder = Path.Combine(System.AppContext.BaseDirectory, "Resources");
+		Resources.Register("ButtonMap", ButtonMap());
 		Host.RegisterScene(0, Boot);
+		foreach (EScenes level in LevelScenes) Host.RegisterScene((int)level, Level);
 		Host.RegisterScene(4, IntroVideo);
 		Host.RegisterScene(5, Splash);
 		Host.RegisterScene(6, Loading);
 		Host.RegisterScene(8, Menu);
+		Host.RegisterScene(9, Map);
 		Host.LoadNow(0);
 	}
 
@@ -37,7 +40,7 @@ public static partial class Scenes
 		Make.Add<PlayerPrefsPlus>(managers);
 		Make.Add<GameManager>(managers, new
 		{
-			LevelManagerRef = Make.Add<LevelManager>(managers, new { EnemyAsset = Make.Set(ScriptableObject.CreateInstance<EnemyInfo>(), new { EnemyList = new EnemyBase[0] }), LevelAsset = Make.Asset<LevelInfo>("Levels") }),
+			LevelManagerRef = Make.Add<LevelManager>(managers, new { EnemyAsset = Enemies(), LevelAsset = Make.Asset<LevelInfo>("Levels") }),
 			InventoryManagerRef = Make.Add<InventoryManager>(managers, new { inventoryAsset = Make.Asset<InventoryInfo>("Guns") }),
 			AchievementsManagerRef = Make.Add<AchievementsManager>(managers, new { achievementAsset = Make.Asset<AchievementsInfo>("Achievements") })
 		});
