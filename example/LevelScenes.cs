@@ -111,7 +111,7 @@ public static partial class Scenes
 		Make.Add<AudioSource>(player);
 		Make.Add<PlayerExperience>(player);
 		GameObject guns = Make.Obj("Guns", player);
-		Make.Add<InventoryHandler>(player, new { guns = Enum.GetNames<EGuns>().Skip(1).Select(n => Make.Obj(n, guns)).ToArray() });
+		Make.Add<InventoryHandler>(player, new { guns = Enum.GetValues<EGuns>().Where(g => g != EGuns.GUN_NONE).Select(g => Make.Obj(g.ToString(), guns)).ToArray() });
 
 		GameObject controls = Make.Ui("CanvasControls", canvas);
 		Make.Add<PlayerHealth>(player, new { healthSlider = Make.Add<Slider>(Make.Ui("PlayerHealth", controls)), damageImage = Make.Image("DamageImage", controls) });
