@@ -24,6 +24,7 @@ public static partial class Scenes
 		Host.RegisterScene(4, IntroVideo);
 		Host.RegisterScene(5, Splash);
 		Host.RegisterScene(6, Loading);
+		Host.RegisterScene(7, Tutorial);
 		Host.RegisterScene(8, Menu);
 		Host.RegisterScene(9, Map);
 		Host.LoadNow(0);
