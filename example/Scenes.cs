@@ -27,6 +27,10 @@ public static partial class Scenes
 		Host.RegisterScene(7, Tutorial);
 		Host.RegisterScene(8, Menu);
 		Host.RegisterScene(9, Map);
+		Host.RegisterScene(10, GunShop);
+		Host.RegisterScene(11, InAppShop);
+		Host.RegisterScene(12, AchievementsScreen);
+		Host.RegisterScene(13, CharacterStats);
 		Host.LoadNow(0);
 	}
 

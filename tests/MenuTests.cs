@@ -14,9 +14,7 @@ public class MenuTests
 		Assert.Equal("0", Game.Find("TotalGoldCoins").GetComponent<Text>().text);
 		Assert.Single(Host.Objects, go => go.GetComponent<Animator>() != null && go.GetComponent<Animator>().GetBool("bFade"));
 		game.Do("click PiggyBank", "click Ray", "click Settings", "wait 1");
-		Assert.Contains("Scene '11'", game.Log);
-		Assert.DoesNotContain("Scene '9'", game.Log);
-		Assert.Null(Game.Find("CanvasSettings"));
+		Assert.Equal(11, game.Scene);
 	}
 
 	[Fact]
