@@ -170,5 +170,6 @@ public static partial class Scenes
 			textXp = Make.Text("TextXp", win)
 		});
 		Make.Set(pool, new { gameControllerRef = game });
+		Make.Add<ScreenMessagePool>(controller, new { gameControllerRef = game });
 	}
 }

@@ -70,12 +70,15 @@ public static class Player
 		object result;
 		try { result = method.Invoke(component, values); }
 		catch (TargetInvocationException e) { Host.Report(e.InnerException); return; }
-		if (method.ReturnType != typeof(void)) Console.WriteLine(target + " = " + result);
+		if (method.ReturnType != typeof(void))
+			Console.WriteLine(target + " = " + (result is System.Collections.IEnumerable list && !(result is string) ? string.Join(", ", list.Cast<object>()) : result));
 	}
 
 	static object Convert(string word, Type type)
 	{
+		if (word == "null") return null;
 		if (type.IsEnum) return Enum.Parse(type, word);
+		if (type == typeof(GameObject)) return GameObject.Find(word);
 		if (type == typeof(DateTime)) return DateTime.Now.AddSeconds(Number(word));
 		return System.Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
 	}

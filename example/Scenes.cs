@@ -79,6 +79,8 @@ public static partial class Scenes
 		Make.Add<UnityAnalyticsController>(managers);
 		Make.Add<FlurryAnalyticsController>(managers);
 		Make.Add<EverplayController>(managers);
+		Make.Add<MessagePool>(managers);
+		Make.Add<ObjectPoolManager>(managers);
 	}
 
 	static void IntroVideo()

@@ -1,7 +1,8 @@
 // Stand-in for VoxelBusters' native plugins (device services, not rebuilt): network connectivity from
 // the machine's state; local notifications delivered once their fire date has passed; remote
 // registration answered with an error (no push service here); a WebView that fetches its address
-// for real; sharing and the popover log what they are given.
+// for real; sharing and the popover log what they are given. The device's clock runs with the
+// player's frames (Time.realtimeSinceStartup).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,12 +51,13 @@ namespace VoxelBusters.NativePlugins
 		public static event NetworkConnectivityChanged NetworkConnectivityChangedEvent;
 
 		public bool IsConnected { get; private set; }
+		bool watching;
 
 		public void Initialise()
 		{
-			IsConnected = NetworkInterface.GetIsNetworkAvailable();
-			NetworkChange.NetworkAvailabilityChanged += (sender, e) => Host.Post(() => Raise(e.IsAvailable));
-			Raise(IsConnected);
+			if (!watching) NetworkChange.NetworkAvailabilityChanged += (sender, e) => Host.Post(() => Raise(e.IsAvailable));
+			watching = true;
+			Raise(NetworkInterface.GetIsNetworkAvailable());
 		}
 
 		void Raise(bool connected)
@@ -94,7 +96,7 @@ namespace VoxelBusters.NativePlugins
 		public static event ReceivedNotificationResponse DidReceiveRemoteNotificationEvent;
 		public static event ReceivedNotificationResponse DidReceiveLocalNotificationEvent;
 
-		readonly List<CrossPlatformNotification> scheduled = new List<CrossPlatformNotification>();
+		readonly List<(CrossPlatformNotification notification, float due)> scheduled = new List<(CrossPlatformNotification, float)>();
 		public void RegisterNotificationTypes(NotificationType types)
 		{
 			Debug.Log("[NativePlugins] notification types " + types);
@@ -108,18 +110,18 @@ namespace VoxelBusters.NativePlugins
 
 		public string ScheduleLocalNotification(CrossPlatformNotification notification)
 		{
-			if (scheduled.Count == 0) Host.EveryFrame(Deliver);
-			scheduled.Add(notification);
+			Host.EveryFrame(Deliver);
+			scheduled.Add((notification, Time.realtimeSinceStartup + (float)(notification.FireDate - DateTime.Now).TotalSeconds));
 			Debug.Log("[NativePlugins] scheduled " + notification);
 			return scheduled.Count.ToString();
 		}
 
 		void Deliver()
 		{
-			foreach (CrossPlatformNotification due in scheduled.Where(n => n.FireDate <= DateTime.Now).ToList())
+			foreach (var entry in scheduled.Where(n => n.due <= Time.realtimeSinceStartup).ToList())
 			{
-				scheduled.Remove(due);
-				if (DidReceiveLocalNotificationEvent != null) DidReceiveLocalNotificationEvent(due);
+				scheduled.Remove(entry);
+				if (DidReceiveLocalNotificationEvent != null) DidReceiveLocalNotificationEvent(entry.notification);
 			}
 		}
 	}
@@ -137,22 +139,25 @@ namespace VoxelBusters.NativePlugins
 		public Rect Frame;
 		[NonSerialized] public string Content;
 
-		/// <summary>Fetches the address; the finish or fail event comes in a later frame.</summary>
-		public void LoadRequest(string url)
+		[NonSerialized] Task<string> loading;
+
+		/// <summary>Fetches the address; the finish or fail event comes in the next frame.</summary>
+		public void LoadRequest(string url) { loading = client.GetStringAsync(url); }
+
+		void Update()
 		{
-			Task<string> fetch = client.GetStringAsync(url);
-			fetch.ContinueWith(t => Host.Post(() =>
+			if (loading == null) return;
+			Task<string> done = loading;
+			loading = null;
+			try
 			{
-				if (t.IsFaulted)
-				{
-					if (DidFailLoadWithErrorEvent != null) DidFailLoadWithErrorEvent(this, t.Exception.GetBaseException().Message);
-				}
-				else
-				{
-					Content = t.Result;
-					if (DidFinishLoadEvent != null) DidFinishLoadEvent(this);
-				}
-			}));
+				Content = done.GetAwaiter().GetResult();
+				if (DidFinishLoadEvent != null) DidFinishLoadEvent(this);
+			}
+			catch (Exception e)
+			{
+				if (DidFailLoadWithErrorEvent != null) DidFailLoadWithErrorEvent(this, e.Message);
+			}
 		}
 
 		public void Show() { Debug.Log("[WebView] shown: " + (Content ?? "").Length + " characters"); }

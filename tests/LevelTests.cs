@@ -11,7 +11,7 @@ public class LevelTests
 
 	/// <summary>From the menu through the map's first mission to a started level, the mission
 	/// changed first as <paramref name="arrange"/> says; stops when the first enemy is due.</summary>
-	static Game InLevel(Action<LevelBase> arrange, int dream = 1, int level = 1)
+	internal static Game InLevel(Action<LevelBase> arrange, int dream = 1, int level = 1)
 	{
 		Game game = Game.AtMenu();
 		Game.Prefs.SetInt(EKeys.KEY_CURRENT_DREAM.ToString(), dream);

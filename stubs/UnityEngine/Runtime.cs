@@ -17,6 +17,7 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
+		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float frame)
@@ -25,9 +26,10 @@ namespace UnityEngine
 			unscaledDeltaTime = frame;
 			deltaTime = frame * timeScale;
 			time += deltaTime;
+			realtimeSinceStartup += frame;
 		}
 
-		internal static void Reset() { timeScale = 1f; deltaTime = 0f; time = 0f; frameCount = 0; }
+		internal static void Reset() { timeScale = 1f; deltaTime = 0f; time = 0f; realtimeSinceStartup = 0f; frameCount = 0; }
 	}
 
 	public static class Input
