@@ -164,7 +164,6 @@ namespace DG.Tweening
 
 		public static Sequence DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
 		{
-			Vector2 from = target.anchoredPosition;
 			Sequence both = DOTween.Sequence();
 			both.Join(new Tweener(target, () => target.anchoredPosition.x, x => target.anchoredPosition = new Vector2(x, target.anchoredPosition.y), endValue.x, duration));
 			both.Join(new Tweener(target, () => target.anchoredPosition.y, y => target.anchoredPosition = new Vector2(target.anchoredPosition.x, y), endValue.y, duration));

@@ -45,8 +45,6 @@ namespace Heyzap
 			if (listener != null) listener("available", "default");
 		}
 
-		public static bool IsAvailable() { return ready; }
-
 		public static void Show()
 		{
 			if (!ready)

@@ -60,9 +60,6 @@ namespace UnityEngine
 		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
 		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
 
-		/// <summary>The triggers set so far, oldest first.</summary>
-		public IList<string> Triggers { get { return triggers; } }
-
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 		public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return new AnimatorTransitionInfo(); }
 	}
@@ -81,10 +78,8 @@ namespace UnityEngine
 			return true;
 		}
 
-		// Once stopped, the agent stays stopped until Resume.
+		// Once stopped, the agent stays stopped: SetDestination does not move it again.
 		public void Stop() { stopped = true; }
-		public void Resume() { stopped = false; }
-		public bool isStopped { get { return stopped; } }
 
 		void Update()
 		{

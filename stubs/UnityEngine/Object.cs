@@ -136,7 +136,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
-		public bool CompareTag(string t) { return owner.tag == t; }
 	}
 
 	public class Behaviour : Component
@@ -169,7 +168,6 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine) { Host.StopCoroutine(this, routine); }
 		public void StopCoroutine(Coroutine routine) { Host.StopCoroutine(this, routine); }
 		public void StopAllCoroutines() { Host.StopCoroutine(this, null); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable

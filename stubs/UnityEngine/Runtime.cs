@@ -160,16 +160,12 @@ namespace UnityEngine
 			AllowTrailingCommas = true
 		};
 
-		public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }
-
 		public static void FromJsonOverwrite(string json, object target)
 		{
 			object read = JsonSerializer.Deserialize(json, target.GetType(), options);
 			foreach (var field in target.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public))
 				if (field.DeclaringType != typeof(Object)) field.SetValue(target, field.GetValue(read));
 		}
-
-		public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), options); }
 	}
 
 	/// <summary>Strings kept in a JSON file, written on every change, so a second start keeps them.</summary>
@@ -199,7 +195,6 @@ namespace UnityEngine
 
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void Save() { File.WriteAllText(file, JsonSerializer.Serialize(Values)); }
 	}
 
