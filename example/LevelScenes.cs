@@ -15,8 +15,9 @@ public static partial class Scenes
 	static GameObject ButtonMap()
 	{
 		GameObject root = Make.Ui("ButtonMap");
-		GameObject button = Make.Button("Button", root, () => { }).gameObject;
-		button.GetComponent<Button>().onClick.RemoveAllListeners();
+		GameObject button = Make.Ui("Button", root);
+		Make.Add<Image>(button, new { sprite = new Sprite("button_map") });
+		Make.Add<Button>(button);
 		Make.Image("ImageLoc", button);
 		Make.Text("TextMode", button);
 		return root;
