@@ -64,7 +64,8 @@ public static class Player
 		MethodInfo method = null;
 		for (Type t = component.GetType(); t != null && method == null; t = t.BaseType)
 			method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-				.FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == args.Length);
+				// Public methods as a button's wiring reaches them; others only without arguments, as an animation event.
+				.FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == args.Length && (m.IsPublic || args.Length == 0));
 		if (method == null) { Console.WriteLine(parts[0] + " has no " + parts[1] + " taking " + args.Length + " arguments"); return; }
 		object[] values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
 		object result;

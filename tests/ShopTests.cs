@@ -78,6 +78,9 @@ public class ShopTests
 		using Game game = At("PiggyBank", gold: 10);
 		Assert.Equal("0.99 USD", Text("Price1"));
 		Assert.Null(Game.Find("CanvasMessage"));
+		game.Do("call InAppManager.OnPurchaseResult gold_small Approved x");
+		Assert.Equal(10, Saved(EKeys.KEY_TOTAL_GOLDCOIN));
+		Assert.Null(Game.Find("CanvasMessage"));
 		game.Do("click Product1");
 		Assert.NotNull(Game.Find("Spinner"));
 		game.Do("wait 0.1");
