@@ -45,7 +45,7 @@ public static partial class Scenes
 		GameObject root = Make.Obj(name, null, true, tag);
 		Animator animator = Make.Add<Animator>(root);
 		NavMeshAgent agent = Make.Add<NavMeshAgent>(root);
-		Make.Add<Collider>(root, new { isTrigger = true });
+		Make.Add<Collider>(root);
 		EnemyController controller = Make.Add<EnemyController>(root, new { animatorRef = animator });
 		Make.Set(controller, new { enemyMovementRef = Make.Add<EnemyMovement>(root, new { movementSpeed = speed, enemyControllerRef = controller, navMeshAgentRef = agent }) });
 		GameObject bar = Make.Ui("HealthBar", root);

@@ -44,7 +44,7 @@ public static partial class Scenes
 		GameObject root = Make.Obj("TutorialZom", null, true, "EnemyZom");
 		Animator animator = Make.Add<Animator>(root);
 		NavMeshAgent agent = Make.Add<NavMeshAgent>(root);
-		Make.Add<Collider>(root, new { isTrigger = true });
+		Make.Add<Collider>(root);
 		EnemyTutController controller = Make.Add<EnemyTutController>(root, new { animatorRef = animator });
 		Make.Set(controller, new { enemyMovementRef = Make.Add<EnemyTutMovement>(root, new { movementSpeed = 1.5f, enemyControllerRef = controller, navMeshAgentRef = agent }) });
 		GameObject bar = Make.Ui("HealthBar", root);

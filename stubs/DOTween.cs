@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-	public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic }
+	public enum Ease { Linear, InSine, OutSine, InOutSine, OutQuad, InCubic }
 
 	public delegate void TweenCallback();
 
@@ -45,10 +45,8 @@ namespace DG.Tweening
 				case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
 				case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
 				case Ease.InOutSine: return -((float)Math.Cos(Math.PI * t) - 1f) / 2f;
-				case Ease.InQuad: return t * t;
 				case Ease.OutQuad: return 1f - (1f - t) * (1f - t);
 				case Ease.InCubic: return t * t * t;
-				case Ease.OutCubic: return 1f - (1f - t) * (1f - t) * (1f - t);
 				default: return t;
 			}
 		}

@@ -1,5 +1,5 @@
-// Stand-in for Opsive.ThirdPersonController.EventHandler: events registered, unregistered and
-// executed per object and event name, with zero to three typed arguments.
+// Stand-in for Opsive.ThirdPersonController.EventHandler: events per object and event name,
+// registered and unregistered with two or three typed arguments, executed with one to three.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,16 +26,11 @@ namespace Opsive.ThirdPersonController
 			return events.TryGetValue((obj, name), out List<Delegate> list) ? list.OfType<T>().ToList() : Enumerable.Empty<T>();
 		}
 
-		public static void RegisterEvent(object obj, string name, Action handler) { Register(obj, name, handler); }
-		public static void RegisterEvent<T1>(object obj, string name, Action<T1> handler) { Register(obj, name, handler); }
 		public static void RegisterEvent<T1, T2>(object obj, string name, Action<T1, T2> handler) { Register(obj, name, handler); }
 		public static void RegisterEvent<T1, T2, T3>(object obj, string name, Action<T1, T2, T3> handler) { Register(obj, name, handler); }
-		public static void UnregisterEvent(object obj, string name, Action handler) { Unregister(obj, name, handler); }
-		public static void UnregisterEvent<T1>(object obj, string name, Action<T1> handler) { Unregister(obj, name, handler); }
 		public static void UnregisterEvent<T1, T2>(object obj, string name, Action<T1, T2> handler) { Unregister(obj, name, handler); }
 		public static void UnregisterEvent<T1, T2, T3>(object obj, string name, Action<T1, T2, T3> handler) { Unregister(obj, name, handler); }
 
-		public static void ExecuteEvent(object obj, string name) { foreach (Action h in Handlers<Action>(obj, name)) h(); }
 		public static void ExecuteEvent<T1>(object obj, string name, T1 a) { foreach (var h in Handlers<Action<T1>>(obj, name)) h(a); }
 		public static void ExecuteEvent<T1, T2>(object obj, string name, T1 a, T2 b) { foreach (var h in Handlers<Action<T1, T2>>(obj, name)) h(a, b); }
 		public static void ExecuteEvent<T1, T2, T3>(object obj, string name, T1 a, T2 b, T3 c) { foreach (var h in Handlers<Action<T1, T2, T3>>(obj, name)) h(a, b, c); }

@@ -16,7 +16,6 @@ public class TouchControl
 {
 	public string name;
 	public bool enabled = true;
-	public bool guiEnabled = true;
 	[System.NonSerialized] int pressedFrame = -1;
 
 	public void Enable() { enabled = true; }
@@ -36,7 +35,8 @@ public class TouchStick : TouchControl
 [System.Serializable]
 public class TouchZone : TouchControl
 {
-	public void EnableGUI() { guiEnabled = true; }
-	public void DisableGUI() { guiEnabled = false; }
+	// Showing or hiding the zone's graphic: nothing is drawn here.
+	public void EnableGUI() { }
+	public void DisableGUI() { }
 	public bool JustUniPressed() { return Pressed(); }
 }

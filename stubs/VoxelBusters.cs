@@ -4,8 +4,6 @@
 // for real; sharing and the popover log what they are given. The device's clock runs with the
 // player's frames (Time.realtimeSinceStartup).
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Net.Http;
 using System.Net.NetworkInformation;
 using System.Threading.Tasks;
@@ -68,7 +66,7 @@ namespace VoxelBusters.NativePlugins
 	}
 
 	[Flags]
-	public enum NotificationType { None = 0, Badge = 1, Sound = 2, Alert = 4 }
+	public enum NotificationType { Badge = 1, Sound = 2, Alert = 4 }
 
 	public class CrossPlatformNotification
 	{
@@ -96,7 +94,8 @@ namespace VoxelBusters.NativePlugins
 		public static event ReceivedNotificationResponse DidReceiveRemoteNotificationEvent;
 		public static event ReceivedNotificationResponse DidReceiveLocalNotificationEvent;
 
-		readonly List<(CrossPlatformNotification notification, float due)> scheduled = new List<(CrossPlatformNotification, float)>();
+		int lastId;
+
 		public void RegisterNotificationTypes(NotificationType types)
 		{
 			Debug.Log("[NativePlugins] notification types " + types);
@@ -110,19 +109,12 @@ namespace VoxelBusters.NativePlugins
 
 		public string ScheduleLocalNotification(CrossPlatformNotification notification)
 		{
-			Host.EveryFrame(Deliver);
-			scheduled.Add((notification, Time.realtimeSinceStartup + (float)(notification.FireDate - DateTime.Now).TotalSeconds));
-			Debug.Log("[NativePlugins] scheduled " + notification);
-			return scheduled.Count.ToString();
-		}
-
-		void Deliver()
-		{
-			foreach (var entry in scheduled.Where(n => n.due <= Time.realtimeSinceStartup).ToList())
+			Host.AtRealtime(Time.realtimeSinceStartup + (float)(notification.FireDate - DateTime.Now).TotalSeconds, () =>
 			{
-				scheduled.Remove(entry);
-				if (DidReceiveLocalNotificationEvent != null) DidReceiveLocalNotificationEvent(entry.notification);
-			}
+				if (DidReceiveLocalNotificationEvent != null) DidReceiveLocalNotificationEvent(notification);
+			});
+			Debug.Log("[NativePlugins] scheduled " + notification);
+			return (++lastId).ToString();
 		}
 	}
 

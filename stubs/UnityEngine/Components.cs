@@ -30,35 +30,23 @@ namespace UnityEngine
 		public void Pause() { if (playing) { Log("Pause " + clip); paused = true; } playing = false; }
 		public void UnPause() { if (!paused) return; playing = true; paused = false; Log("UnPause " + clip); }
 		public void PlayOneShot(AudioClip oneShot, float volumeScale) { Log("PlayOneShot " + oneShot); }
-		public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
 
 		void Log(string what) { if (!mute) Debug.Log("[AudioSource " + name + "] " + what); }
 	}
 
-	public struct AnimatorStateInfo
-	{
-		public int fullPathHash;
-		public float normalizedTime;
-	}
+	public struct AnimatorStateInfo { }
 
-	public struct AnimatorTransitionInfo
-	{
-		public int fullPathHash;
-		public float normalizedTime;
-	}
+	public struct AnimatorTransitionInfo { }
 
 	public class Animator : Behaviour
 	{
 		[NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		[NonSerialized] readonly List<string> triggers = new List<string>();
 
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public void SetTrigger(string name) { triggers.Add(name); }
+		public void SetTrigger(string name) { parameters[name] = true; }
 		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
 		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
-		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 		public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return new AnimatorTransitionInfo(); }
@@ -67,7 +55,6 @@ namespace UnityEngine
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
-		public float stoppingDistance;
 		[NonSerialized] Vector3 destination;
 		[NonSerialized] bool hasPath, stopped;
 
@@ -90,27 +77,14 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		[NonSerialized] bool playing;
-		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
+		// Nothing is drawn here, so playing leaves nothing to keep.
+		public void Play() { }
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
-	public class Camera : Behaviour
-	{
-		public static Camera main
-		{
-			get
-			{
-				GameObject go = GameObject.FindGameObjectWithTag("MainCamera");
-				return go == null ? null : go.GetComponent<Camera>();
-			}
-		}
-	}
+	public class Camera : Behaviour { }
 }

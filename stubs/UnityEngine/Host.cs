@@ -40,7 +40,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<(Object target, float due)> destroyQueue = new List<(Object, float)>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
-		static readonly List<Action> tickers = new List<Action>();
+		static readonly List<(float due, Action action)> timers = new List<(float, Action)>();
 		static readonly System.Collections.Concurrent.ConcurrentQueue<Action> posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
 		static int building;
 		static int pendingLoad = -1;
@@ -53,11 +53,11 @@ namespace UnityEngine
 
 		public static void RegisterScene(int buildIndex, Action builder) { scenes[buildIndex] = builder; }
 
-		/// <summary>Destroys every object and forgets timers, tweens and time: a fresh player.</summary>
+		/// <summary>Destroys every object and forgets timers, services' answers, tweens and time: a fresh player.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToList()) DestroyNow(go);
-			objects.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear(); Exceptions.Clear();
+			objects.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear(); Exceptions.Clear(); timers.Clear(); posted.Clear();
 			DG.Tweening.DOTween.KillAll();
 			pendingLoad = -1; pendingOperation = null;
 			Time.Reset();
@@ -79,7 +79,11 @@ namespace UnityEngine
 				if (!b.started && b.isActiveAndEnabled) { b.started = true; Send(b, "Start"); }
 			foreach (Behaviour b in live)
 				if (b.started && b.isActiveAndEnabled) Send(b, "Update");
-			foreach (Action tick in tickers.ToList()) tick();
+			foreach (var timer in timers.Where(t => t.due <= Time.realtimeSinceStartup).ToList())
+			{
+				timers.Remove(timer);
+				timer.action();
+			}
 			while (posted.TryDequeue(out Action action)) action();
 			RunInvokes();
 			RunCoroutines();
@@ -107,8 +111,9 @@ namespace UnityEngine
 		/// <summary>A service's answer, from any thread, runs in the next frame.</summary>
 		public static void Post(Action action) { posted.Enqueue(action); }
 
-		/// <summary>A service's check that runs every frame.</summary>
-		public static void EveryFrame(Action tick) { if (!tickers.Contains(tick)) tickers.Add(tick); }
+		/// <summary>A device's timer: the action runs in the first frame at or after that time of the
+		/// player's clock (Time.realtimeSinceStartup).</summary>
+		public static void AtRealtime(float due, Action action) { timers.Add((due, action)); }
 
 		internal static void RequestLoad(int index, AsyncOperation operation)
 		{
@@ -309,7 +314,7 @@ namespace UnityEngine
 
 		internal static void StopCoroutine(MonoBehaviour owner, object routine)
 		{
-			foreach (Coroutine co in coroutines.Where(r => r.owner == owner && (routine == null || r == routine || r.root == routine)).ToList())
+			foreach (Coroutine co in coroutines.Where(r => r.owner == owner && (routine == null || r.root == routine)).ToList())
 			{
 				co.done = true;
 				coroutines.Remove(co);

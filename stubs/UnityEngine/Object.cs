@@ -33,9 +33,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return Host.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null); }
 		public static void Destroy(Object obj) { Host.Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { Host.Destroy(obj, t); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -53,8 +51,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
@@ -66,7 +62,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy
 		{
@@ -96,10 +91,8 @@ namespace UnityEngine
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(c => !((Component)(object)c).destroyed); }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
@@ -115,12 +108,6 @@ namespace UnityEngine
 			return Host.Objects.Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
 		}
 		public static GameObject Find(string name) { return Host.Objects.FirstOrDefault(go => go.name == name && go.activeInHierarchy); }
-
-		public void SendMessage(string methodName, object value = null)
-		{
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour) Host.Send(c, methodName, value == null ? new object[0] : new[] { value });
-		}
 	}
 
 	public class Component : Object
@@ -131,11 +118,7 @@ namespace UnityEngine
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -166,11 +149,10 @@ namespace UnityEngine
 		public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 		public void StopCoroutine(IEnumerator routine) { Host.StopCoroutine(this, routine); }
-		public void StopCoroutine(Coroutine routine) { Host.StopCoroutine(this, routine); }
 		public void StopAllCoroutines() { Host.StopCoroutine(this, null); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		[NonSerialized] internal Transform parentTransform;
 		[NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -183,11 +165,8 @@ namespace UnityEngine
 			get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
 			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
 		}
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 		public void SetParent(Transform newParent, bool worldPositionStays)
@@ -217,7 +196,6 @@ namespace UnityEngine
 			Vector3 direction = worldPosition - position;
 			if (direction.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(direction, Vector3.up);
 		}
-		public void LookAt(Transform target) { LookAt(target.position); }
 
 		internal IEnumerable<GameObject> Tree()
 		{
@@ -225,13 +203,10 @@ namespace UnityEngine
 			foreach (Transform child in children.ToArray())
 				foreach (GameObject go in child.Tree()) yield return go;
 		}
-
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 
 	public class RectTransform : Transform
 	{
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = value; } }
-		public Vector2 sizeDelta;
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 	{
 		public static float timeScale = 1f;
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
@@ -23,7 +22,6 @@ namespace UnityEngine
 		internal static void Advance(float frame)
 		{
 			frameCount++;
-			unscaledDeltaTime = frame;
 			deltaTime = frame * timeScale;
 			time += deltaTime;
 			realtimeSinceStartup += frame;
@@ -57,7 +55,7 @@ namespace UnityEngine
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { IPhonePlayer, Android, LinuxPlayer }
 
 	public enum SystemLanguage
 	{
@@ -142,8 +140,8 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Reads and writes public fields; enums as numbers or names; a sprite or audio clip
-	/// as the name of its placeholder.</summary>
+	/// <summary>Reads and writes public fields; enums as numbers or names; a sprite as the name of its
+	/// placeholder.</summary>
 	public static class JsonUtility
 	{
 		class PlaceholderConverter<T> : JsonConverter<T> where T : Object
@@ -155,7 +153,7 @@ namespace UnityEngine
 		static readonly JsonSerializerOptions options = new JsonSerializerOptions
 		{
 			IncludeFields = true,
-			Converters = { new JsonStringEnumConverter(), new PlaceholderConverter<Sprite>(), new PlaceholderConverter<AudioClip>() },
+			Converters = { new JsonStringEnumConverter(), new PlaceholderConverter<Sprite>() },
 			ReadCommentHandling = JsonCommentHandling.Skip,
 			AllowTrailingCommas = true
 		};
@@ -201,11 +199,10 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+	public enum FullScreenMovieControlMode { CancelOnInput }
 
 	public static class Handheld
 	{
