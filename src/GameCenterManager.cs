@@ -29,6 +29,17 @@ public class GameCenterManager : MonoBehaviour
 		private set { _instance = value; }
 	}
 
+	/// <summary>
+	/// Signs the player in to the platform once: it refuses every score until then.
+	/// </summary>
+	void Start()
+	{
+		Social.localUser.Authenticate( ( bool _success ) =>
+		{
+			Debug.Log( "Leaderboard sign-in " + ( _success ? "succeeded" : "failed" ) );
+		} );
+	}
+
 	public void AddScoreToLeaderboard( int _score )
 	{
 		Social.ReportScore( _score, leaderboardId, ( bool _success ) =>

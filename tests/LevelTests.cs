@@ -88,7 +88,8 @@ public class LevelTests
 		Assert.Equal(1, Saved(EKeys.KEY_TOTAL_DREAMSCOMPLETED));
 		Assert.Equal(1, GameManager.Instance.winStreakCount);
 		Assert.Equal(2, GameManager.Instance.AchievementsManagerRef.GetAllAchievementList()[(int)EAchievementId.ACHIEVEMENT_KILL25].Progress);
-		Assert.Contains("[Social] ReportScore 2", game.Log);
+		Assert.Contains("Leaderboard sign-in succeeded", game.Log);
+		Assert.Contains("Leaderboard score 2 reported", game.Log);
 		Assert.Null(Game.Find("CanvasWin"));
 		game.Do("wait 4.1");
 		Assert.NotNull(Game.Find("CanvasWin"));

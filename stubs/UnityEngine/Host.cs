@@ -62,6 +62,7 @@ namespace UnityEngine
 			pendingLoad = -1; pendingOperation = null;
 			Time.Reset();
 			Input.Reset();
+			Social.Reset();
 			Application.loadedLevel = -1;
 		}
 

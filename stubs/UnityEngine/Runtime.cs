@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's runtime services: Time, Input, Screen, Application, Resources,
 // ScriptableObject, JsonUtility, PlayerPrefs (kept in a file), Debug (to the console), Handheld and
-// Social (a leaderboard that logs what it is sent).
+// Social (sign-in, and a leaderboard that logs what it is sent).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -213,13 +213,34 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>The platform's leaderboard service: it logs the scores it is sent.</summary>
+	/// <summary>The platform's sign-in and leaderboard (a sign-in service is not rebuilt): it logs the
+	/// scores it is sent and, as the platform does, refuses them until the player has signed in.</summary>
 	public static class Social
 	{
+		public static LocalUser localUser { get; private set; } = new LocalUser();
+
+		internal static void Reset() { localUser = new LocalUser(); }
+
 		public static void ReportScore(long score, string board, Action<bool> callback)
 		{
-			Debug.Log("[Social] ReportScore " + score + " to " + board);
-			if (callback != null) callback(true);
+			Debug.Log("[Social] ReportScore " + score + " to " + board + (localUser.authenticated ? "" : ": refused, not signed in"));
+			if (callback != null) callback(localUser.authenticated);
+		}
+	}
+
+	/// <summary>The player on the platform: a sign-in answers, in the next frame, that the player is signed in.</summary>
+	public class LocalUser
+	{
+		public bool authenticated { get; private set; }
+
+		public void Authenticate(Action<bool> callback)
+		{
+			Host.Post(() =>
+			{
+				authenticated = true;
+				Debug.Log("[Social] signed in");
+				if (callback != null) callback(true);
+			});
 		}
 	}
 }
