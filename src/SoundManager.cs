@@ -41,8 +41,16 @@ public class SoundManager : MonoBehaviour
 		private set { _instance = value; }
 	}
 
+	/// <summary>
+	/// Starts the track, unless it is the one already playing: that one goes on.
+	/// </summary>
 	public void PlayBackgroundMusic( EGameMusic _music )
 	{
+		if( musicSource.isPlaying && musicSource.clip == musicClips[ (int)_music ] )
+		{
+			return;
+		}
+
 		musicSource.clip = musicClips[ (int)_music ];
 		musicSource.loop = true;
 		musicSource.Play();

@@ -98,6 +98,7 @@ public class ShopTests
 		Assert.Equal("150", Text("TotalCandy"));
 		game.Do("click Back", "wait 1");
 		Assert.Equal(8, game.Scene);
+		Assert.Single(game.Log.Split('\n'), line => line.Contains("Play sound_music_menu"));
 	}
 
 	[Fact]

@@ -38,6 +38,7 @@ public class TutorialTests
 		Assert.False(Game.Prefs.GetBool(EKeys.KEY_SHOW_TUTORIAL.ToString()));
 		game.Do("tap", "wait 1");
 		Assert.Equal(8, game.Scene);
+		Assert.Equal("sound_music_menu", Game.Find("MusicSource").GetComponent<AudioSource>().clip.name);
 		Assert.Contains("[UnityAnalytics] CustomEvent Tutorial Mode Completed", game.Log);
 	}
 
