@@ -80,8 +80,8 @@ public class EnemyMovement : MonoBehaviour
 				break;
 			//walking
 			case EEnemyState.ENEMY_STATE_WALK:
-				// Setting only the speed does not resume an agent halted by Stop.
 				navMeshAgentRef.speed = movementSpeed;	
+				navMeshAgentRef.Resume();
 				break;
 			//attacking
 			case EEnemyState.ENEMY_STATE_ATTACK:

@@ -64,6 +64,7 @@ public class EnemyTutMovement : MonoBehaviour {
 
 		case EEnemyState.ENEMY_STATE_WALK:
 			navMeshAgentRef.speed = movementSpeed;
+			navMeshAgentRef.Resume();
 			break;
 
 		case EEnemyState.ENEMY_STATE_ATTACK:

@@ -134,6 +134,10 @@ public class LevelTests
 		game.Do("wait 1", "trigger EnemyZom enter");
 		GameObject enemy = GameObject.FindGameObjectWithTag("EnemyZom");
 		Assert.Equal(EEnemyState.ENEMY_STATE_ATTACK, enemy.GetComponent<EnemyController>().EnemyState);
+		game.Do("trigger EnemyZom exit");
+		Vector3 stoppedAt = enemy.transform.position;
+		game.Do("wait 0.5", "trigger EnemyZom enter");
+		Assert.NotEqual(stoppedAt, enemy.transform.position);
 		game.Do("call EnemyEventObserver.OnAttackDone");
 		Assert.False(GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>().bCompletedLevelwithoutTakingDamage);
 		for (int i = 0; i < 20; i++) game.Do("call EnemyEventObserver.OnAttackDone");

@@ -49,6 +49,10 @@ public class TutorialTests
 		GameObject enemy = GameObject.FindGameObjectWithTag("EnemyZom");
 		game.Do("trigger EnemyZom enter");
 		Assert.Equal(EEnemyState.ENEMY_STATE_ATTACK, enemy.GetComponent<EnemyTutController>().EnemyState);
+		game.Do("trigger EnemyZom exit");
+		Vector3 stoppedAt = enemy.transform.position;
+		game.Do("wait 0.5", "trigger EnemyZom enter");
+		Assert.NotEqual(stoppedAt, enemy.transform.position);
 		for (int i = 0; i < 8; i++) game.Do("call EnemyTutEventObserver.OnAttackDone");
 		Assert.True(Game.Find("Player").GetComponent<PlayerTutHealth>().isDead);
 		Assert.Equal(0, Game.Prefs.GetInt(EKeys.KEY_TOTAL_GOLDCOIN.ToString()));

@@ -65,8 +65,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		// Once stopped, the agent stays stopped: SetDestination does not move it again.
+		// Once stopped, the agent stays stopped until Resume: SetDestination does not move it again.
 		public void Stop() { stopped = true; }
+
+		public void Resume() { stopped = false; }
 
 		void Update()
 		{
