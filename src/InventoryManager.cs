@@ -40,9 +40,9 @@ public class InventoryManager : MonoBehaviour
 		// This runs even when the list is null, so a null list throws here after the log.
 		for( int i = 0; i < _itemList.Length; i++ )
 		{
-			// A gun unlocks only when the saved player level equals its unlock level exactly. A
-			// level that is skipped past leaves that gun locked.
-			if( _itemList[i].Locked && ( PlayerPrefsPlus.Instance.GetInt( EKeys.KEY_PLAYER_LEVEL.ToString() ) == _itemList[i].UnlockGunAtLevel ) )
+			// A gun unlocks once the saved player level reaches its unlock level, so a gun still
+			// locked from a level passed earlier unlocks too.
+			if( _itemList[i].Locked && ( PlayerPrefsPlus.Instance.GetInt( EKeys.KEY_PLAYER_LEVEL.ToString() ) >= _itemList[i].UnlockGunAtLevel ) )
 			{
 				_itemList[i].Locked = false;
 			}

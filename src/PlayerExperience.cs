@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The player's experience, kept under KEY_PLAYER_EXPERIENCE_CURRENT. Reaching the current level's
-/// threshold (level × 100) spends it, raises the player level and unlocks that level's guns.
+/// threshold (level × 100) spends it, raises the player level and unlocks the guns up to it.
 /// </summary>
 public class PlayerExperience : MonoBehaviour
 {

@@ -188,4 +188,13 @@ public class LevelTests
 		Assert.Equal(4, Saved(EKeys.KEY_PLAYER_LEVEL));
 		Assert.False(GameManager.Instance.InventoryManagerRef.GetInventoryInfo((int)EGuns.GUN_RIFLE).Locked);
 	}
+
+	[Fact]
+	public void ALevelUpAlsoUnlocksTheGunsOfLevelsPassedBeforeThisStart()
+	{
+		using Game game = InLevel(level => level.spawnCount = 3, level: 3);
+		Assert.True(GameManager.Instance.InventoryManagerRef.GetInventoryInfo((int)EGuns.GUN_SMG).Locked);
+		Game.Find("Player").GetComponent<PlayerExperience>().ExperienceCurrent = 300;
+		Assert.False(GameManager.Instance.InventoryManagerRef.GetInventoryInfo((int)EGuns.GUN_SMG).Locked);
+	}
 }
