@@ -38,7 +38,11 @@ public class NotificationPoolManager : MonoBehaviour {
 
 	void RemoveNotificationMessage()
 	{
-		queueNotifications.Dequeue();
+		// ClearPool may have emptied the queue while its message was shown.
+		if(queueNotifications.Count != 0)
+		{
+			queueNotifications.Dequeue();
+		}
 	}
 	
 	public void ClearPool()

@@ -39,7 +39,11 @@ public class ScreenMessagePool : MonoBehaviour {
 	
 	void RemoveMessageFromPool()
 	{
-		screenMessagePool.Dequeue();
+		// ClearPool may have emptied the queue while the coroutine waited.
+		if(screenMessagePool.Count != 0)
+		{
+			screenMessagePool.Dequeue();
+		}
 	}
 	
 	public void ClearPool()

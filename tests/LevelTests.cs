@@ -97,6 +97,18 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void AClearedNotificationPoolStillHidesTheShownAchievementAndShowsLaterOnes()
+	{
+		using Game game = InLevel(level => level.spawnCount = 3);
+		game.Do("wait 1", "hit EnemyZom 500", "call NotificationPoolManager.ClearPool", "wait 2.2");
+		QuestNotificationHandler quest = Game.Find("QuestNotification").GetComponent<QuestNotificationHandler>();
+		Assert.Equal(EAnimator.HIDE_STATE, quest.QuestNotifState);
+		game.Do("call QuestNotificationHandler.HideNotifDone");
+		GameManager.Instance.AchievementsManagerRef.AddProgressToAchievement(EAchievementId.ACHIEVEMENT_KILL25, 25);
+		Assert.Equal(EAnimator.SHOW_STATE, quest.QuestNotifState);
+	}
+
+	[Fact]
 	public void SurvivalIsWonWhenTheTimerRunsOutAndEveryEnemyDies()
 	{
 		using Game game = InLevel(level => { level.levelMode = ELevelMode.LEVEL_MODE_SURVIVAL; level.survivalTimer = 6; level.spawnCount = 0; });

@@ -14,7 +14,7 @@ public class UtilityTests
 	}
 
 	[Fact]
-	public void ScreenMessagePoolRemovesEachMessageAfterItsShowTime()
+	public void ScreenMessagePoolRemovesEachMessageAfterItsShowTimeAlsoAfterAClear()
 	{
 		using Game game = LevelTests.InLevel(level => level.spawnCount = 3);
 		ScreenMessagePool pool = Game.Find("GameController").GetComponent<ScreenMessagePool>();
@@ -25,6 +25,11 @@ public class UtilityTests
 		game.Do("wait 0.2");
 		Assert.Equal(new[] { "b" }, pool.GetAllMessages());
 		game.Do("wait 2.1");
+		Assert.Equal(0, pool.MessagePoolCount());
+		pool.ShowMessage("c", 1);
+		game.Do("wait 1.5", "call ScreenMessagePool.ClearPool", "wait 2");
+		pool.ShowMessage("d", 1);
+		game.Do("wait 3.2");
 		Assert.Equal(0, pool.MessagePoolCount());
 	}
 
