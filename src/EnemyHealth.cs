@@ -321,9 +321,8 @@ public class EnemyHealth : MonoBehaviour
 		// Tweens the slider toward the new health over 0.15 s.
 		healthSlider.DOValue(Health, 0.15f);
 
-		// Colour is taken from the slider's current value before the tween moves it, so it trails
-		// one hit behind.
-		healthFill.color = Color.Lerp(Color.red, Color.green, healthSlider.value/MaxHealth);
+		// Colour is taken from the new health, the value the tween moves the slider to.
+		healthFill.color = Color.Lerp(Color.red, Color.green, Health/MaxHealth);
 		
 		// Not cancelled here; a new hit cancels it in Damage before scheduling again.
 		Invoke("HideHealthBar", 5f);

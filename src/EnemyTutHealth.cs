@@ -188,7 +188,7 @@ public class EnemyTutHealth : MonoBehaviour {
 		healthSlider.gameObject.SetActive(true);
 		healthSlider.DOValue(Health, 0.15f);
 		// The colour goes from red at zero to green at full health.
-		healthFill.color = Color.Lerp(Color.red, Color.green, healthSlider.value/MaxHealth);
+		healthFill.color = Color.Lerp(Color.red, Color.green, Health/MaxHealth);
 		Invoke("HideHealthBar", 5.0f);
 	}
 
