@@ -92,7 +92,6 @@ public class AchievementController : MonoBehaviour
 			SoundManager.Instance.PlaySfxSound( EGameSfx.SOUND_SFX_CLICK, 1.0f );
 		}
 
-		// Fades and loads build index 8.
-		Fader.Instance.FadeAndLoad( 8, false );
+		Fader.Instance.FadeAndLoad( EScenes.SCENE_MENU, false );
 	}
 }

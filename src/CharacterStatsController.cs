@@ -83,7 +83,7 @@ public class CharacterStatsController : MonoBehaviour
 			SoundManager.Instance.PlaySfxSound( EGameSfx.SOUND_SFX_CLICK, 1.0f );
 		}
 
-		// Fades and loads build index 8, the same scene the achievement screen returns to.
-		Fader.Instance.FadeAndLoad( 8, false );
+		// Fades and loads the menu, the same scene the achievement screen returns to.
+		Fader.Instance.FadeAndLoad( EScenes.SCENE_MENU, false );
 	}
 }

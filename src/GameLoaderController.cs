@@ -17,14 +17,14 @@ public class GameLoaderController : MonoBehaviour
 	  **/
 	public void LoadNextScene()
 	{
-		// Build index 4 is loaded when the video flag is set, and build index 5 otherwise.
+		// The intro video is loaded when the video flag is set, and the splash otherwise.
 		if( PlayerPrefsPlus.Instance.GetBool( EKeys.KEY_SHOW_VIDEO.ToString() ) )
 		{
-			Application.LoadLevel( 4 );
+			Application.LoadLevel( (int)EScenes.SCENE_VIDEO );
 		}
 		else
 		{
-			Application.LoadLevel( 5 );
+			Application.LoadLevel( (int)EScenes.SCENE_SPLASH );
 		}
 	}
 }

@@ -53,10 +53,10 @@ public class TutorialController : MonoBehaviour {
 			Debug.Log("Touch is NULL");
 		} else {
 			// Every touch control starts disabled; each step enables only the control it teaches.
-			touchControllerRef.GetStick(0).Disable();
-			touchControllerRef.GetZone(1).Disable();
-			touchControllerRef.GetZone(0).Disable();
-			touchControllerRef.GetZone(0).DisableGUI();
+			touchControllerRef.GetStick((int)EControlType.STICK_LEFT).Disable();
+			touchControllerRef.GetZone((int)EControlType.ZONE_AIM).Disable();
+			touchControllerRef.GetZone((int)EControlType.ZONE_FIRE).Disable();
+			touchControllerRef.GetZone((int)EControlType.ZONE_FIRE).DisableGUI();
 		}
 		
 		if (messageBox == null) {
@@ -114,21 +114,21 @@ public class TutorialController : MonoBehaviour {
 		leftScreenRef.SetActive(true);
 		messageBox.SetActive(true);
 		messageInBox.text = "Touch the Left Side of the\nScreen to move the Avatar";
-		touchControllerRef.GetStick(0).Enable();
+		touchControllerRef.GetStick((int)EControlType.STICK_LEFT).Enable();
 	}
 
 	void ShowRightScreen() {
 		rightScreenRef.SetActive(true);
 		messageBox.SetActive(true);
 		messageInBox.text = "Touch the Right Side of the Screen\nto Aim and Rotate the Avatar";
-		touchControllerRef.GetZone(1).Enable();
+		touchControllerRef.GetZone((int)EControlType.ZONE_AIM).Enable();
 	}
 
 	void ShowFireStick() {
 		messageBox.SetActive(true);
 		messageInBox.text = "Press the FireStick To Shoot";
-		touchControllerRef.GetZone(0).Enable();
-		touchControllerRef.GetZone(0).EnableGUI();
+		touchControllerRef.GetZone((int)EControlType.ZONE_FIRE).Enable();
+		touchControllerRef.GetZone((int)EControlType.ZONE_FIRE).EnableGUI();
 	}
 
 	void SpawnEnemy() {
@@ -179,7 +179,7 @@ public class TutorialController : MonoBehaviour {
 			// A step advances only when a click coincides with the taught control's own press.
 			if (Input.GetMouseButtonDown(0)) {
 				if(leftScreenRef.activeSelf) {
-					if(touchControllerRef.GetStick(0).JustPressed()) {
+					if(touchControllerRef.GetStick((int)EControlType.STICK_LEFT).JustPressed()) {
 						leftScreenRef.SetActive(false);
 						messageBox.SetActive(false);
 						
@@ -194,7 +194,7 @@ public class TutorialController : MonoBehaviour {
 		} else if (bScreen3) {
 			if (Input.GetMouseButtonDown(0)) {
 				if(rightScreenRef.activeSelf) {
-					if(touchControllerRef.GetZone(1).JustUniPressed()) {
+					if(touchControllerRef.GetZone((int)EControlType.ZONE_AIM).JustUniPressed()) {
 						rightScreenRef.SetActive(false);
 						messageBox.SetActive(false);
 						
@@ -206,7 +206,7 @@ public class TutorialController : MonoBehaviour {
 			}
 		} else if (bScreen4) {
 			if (messageBox.activeSelf) {
-				if(touchControllerRef.GetZone(0).JustUniPressed()) {
+				if(touchControllerRef.GetZone((int)EControlType.ZONE_FIRE).JustUniPressed()) {
 					messageBox.SetActive(false);
 					
 					bScreen4 = false;
@@ -216,7 +216,7 @@ public class TutorialController : MonoBehaviour {
 			}
 		} else if (bScreen5) {
 			if (messageBox.activeSelf) {
-				if(touchControllerRef.GetZone(0).JustUniPressed()) {
+				if(touchControllerRef.GetZone((int)EControlType.ZONE_FIRE).JustUniPressed()) {
 					messageBox.SetActive(false);
 					bScreen5 = false;
 				}
@@ -229,7 +229,7 @@ public class TutorialController : MonoBehaviour {
 				
 				// Clearing the flag before loading means one tap starts only one scene load.
 				bScreen6 = false;
-				Fader.Instance.FadeAndLoad ((int)EScenes.SCENE_TUTORIAL_END, showLoading: false);
+				Fader.Instance.FadeAndLoad (EScenes.SCENE_TUTORIAL_END, showLoading: false);
 			}
 		} else if (bScreen7) {
 
@@ -239,7 +239,7 @@ public class TutorialController : MonoBehaviour {
 				bScreen7 = false;
 				// Failure sends the player back to the tutorial start, with the loading screen
 				// shown.
-				Fader.Instance.FadeAndLoad ((int)EScenes.SCENE_TUTORIAL_START, showLoading: true);
+				Fader.Instance.FadeAndLoad (EScenes.SCENE_TUTORIAL_START, showLoading: true);
 			
 			}
 		}
