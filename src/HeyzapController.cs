@@ -24,7 +24,7 @@ public class HeyzapController : MonoBehaviour {
 			HeyzapAds.Start("YOUR_HEYZAP_PUBLISHER_ID", HeyzapAds.FLAG_NO_OPTIONS);
 			
 			// Set default Ad behavior
-			HZInterstitialAd.AdDisplayListener listener = delegate(string adState, string adTag) {
+			HZInterstitialAd.AdDisplayListener interstitialListener = delegate(string adState, string adTag) {
 				if (adState.Equals("show")) {
 					// Ad was displayed
 
@@ -59,9 +59,9 @@ public class HeyzapController : MonoBehaviour {
 				}
 			};
 			
-			HZInterstitialAd.SetDisplayListener( listener );
+			HZInterstitialAd.SetDisplayListener( interstitialListener );
 			
-			HZIncentivizedAd.AdDisplayListener listener2 = delegate ( string adState, string adTag ) {
+			HZIncentivizedAd.AdDisplayListener incentivizedListener = delegate ( string adState, string adTag ) {
 				// Grant 150 gold, then fetch the next video so another Show has one ready.
 				if ( adState.Equals( "incentivized_result_complete" ) ) {
 					// The user has watched the entire video and should be given a reward.
@@ -86,7 +86,7 @@ public class HeyzapController : MonoBehaviour {
 				}
 			};
 			
-			HZIncentivizedAd.SetDisplayListener( listener2 );
+			HZIncentivizedAd.SetDisplayListener( incentivizedListener );
 
 			// Fetch
 			HZIncentivizedAd.Fetch();

@@ -359,36 +359,36 @@ public class InventoryController : MonoBehaviour {
             {
                 // Holds the balance of whichever currency the gun uses. An unknown currency leaves
                 // it at 0, so only a free gun can be bought.
-                int _goldTotal = 0;
+                int _currencyTotal = 0;
                 if (InventoryList[currGunIndex].currencyType == ECurrencyType.CURRENCY_TYPE_GOLDCOIN)
                 {
-                    _goldTotal = PlayerPrefsPlus.Instance.GetInt(EKeys.KEY_TOTAL_GOLDCOIN.ToString());
+                    _currencyTotal = PlayerPrefsPlus.Instance.GetInt(EKeys.KEY_TOTAL_GOLDCOIN.ToString());
                 }
                 else if (InventoryList[currGunIndex].currencyType == ECurrencyType.CURRENCY_TYPE_CANDY)
                 {
-                    _goldTotal = PlayerPrefsPlus.Instance.GetInt(EKeys.KEY_TOTAL_CANDY.ToString());
+                    _currencyTotal = PlayerPrefsPlus.Instance.GetInt(EKeys.KEY_TOTAL_CANDY.ToString());
                 }
                  
                 
                 
-                if (InventoryList[currGunIndex].GunPrice <= _goldTotal)
+                if (InventoryList[currGunIndex].GunPrice <= _currencyTotal)
                 {
                     if (PlayerPrefsPlus.Instance.GetBool(EKeys.KEY_SFX.ToString()))
                     {
                         SoundManager.Instance.PlaySfxSound(EGameSfx.SOUND_SFX_INAPPBUY, 1.0f);
                     }
 
-                    _goldTotal -= InventoryList[currGunIndex].GunPrice;
+                    _currencyTotal -= InventoryList[currGunIndex].GunPrice;
                     if (InventoryList[currGunIndex].currencyType == ECurrencyType.CURRENCY_TYPE_GOLDCOIN)
                     {
-                        totalGoldCoins.text = _goldTotal.ToString();
-                        PlayerPrefsPlus.Instance.SetInt(EKeys.KEY_TOTAL_GOLDCOIN.ToString(), _goldTotal);
+                        totalGoldCoins.text = _currencyTotal.ToString();
+                        PlayerPrefsPlus.Instance.SetInt(EKeys.KEY_TOTAL_GOLDCOIN.ToString(), _currencyTotal);
                     }
                     else if (InventoryList[currGunIndex].currencyType == ECurrencyType.CURRENCY_TYPE_CANDY)
                     {
-                        totalCandy.text = _goldTotal.ToString();
-                        Debug.Log("CANDY3: "+ _goldTotal);
-                        PlayerPrefsPlus.Instance.SetInt(EKeys.KEY_TOTAL_CANDY.ToString(), _goldTotal);
+                        totalCandy.text = _currencyTotal.ToString();
+                        Debug.Log("CANDY3: "+ _currencyTotal);
+                        PlayerPrefsPlus.Instance.SetInt(EKeys.KEY_TOTAL_CANDY.ToString(), _currencyTotal);
                     }
                     // Unlocking does not equip; SetCurrentGun then moves the state to EQUIP so a
                     // second press equips.

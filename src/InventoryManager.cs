@@ -111,19 +111,19 @@ public class InventoryManager : MonoBehaviour
 	/// </summary>
 	public EGuns GetPrimaryGunId()
 	{
-		EGuns _currPrimaryMachineGuId = EGuns.GUN_NONE;
+		EGuns _currPrimaryGunId = EGuns.GUN_NONE;
 
 		InventoryBase[] _itemList = GetAllInventoryListInfo();
 		for( int i = 0; i < _itemList.Length; i++ )
 		{
 			if( _itemList[i].IsPrimary && !_itemList[i].IsSecondary )
 			{
-				_currPrimaryMachineGuId = (EGuns)i;
+				_currPrimaryGunId = (EGuns)i;
 				break;
 			}
 		}
 
-		return _currPrimaryMachineGuId;
+		return _currPrimaryGunId;
 	}
 
 	public InventoryBase GetSecondaryGunInfo()

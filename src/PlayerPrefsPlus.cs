@@ -62,15 +62,15 @@ public class PlayerPrefsPlus : MonoBehaviour
 	
 	private string Load(string prefKey)
 	{
-		string cipher = PlayerPrefs.GetString(prefKey);
+		string base64 = PlayerPrefs.GetString(prefKey);
 		// PlayerPrefs.GetString gives an empty string for a missing key, so such a key returns
 		// null here. Text that is not valid base64 throws FormatException.
-		if (cipher == string.Empty)
+		if (base64 == string.Empty)
 		{
 			return null;
 		}
-		MemoryStream memStream1 = new MemoryStream(System.Convert.FromBase64String(cipher.ToString()));
-		return (bf.Deserialize(memStream1).ToString());
+		MemoryStream memStream = new MemoryStream(System.Convert.FromBase64String(base64));
+		return (bf.Deserialize(memStream).ToString());
 		
 	}
 	
@@ -81,10 +81,10 @@ public class PlayerPrefsPlus : MonoBehaviour
 	
 	public string GetString(string prefKey)
 	{
-		string cipher = Load(prefKey);
-		if(string.IsNullOrEmpty(cipher))
+		string value = Load(prefKey);
+		if(string.IsNullOrEmpty(value))
 			return string.Empty;
-		return cipher;
+		return value;
 		
 	}
 	
@@ -95,13 +95,13 @@ public class PlayerPrefsPlus : MonoBehaviour
 	
 	public int GetInt(string prefKey)
 	{
-		string cipher = Load(prefKey);
-		if(string.IsNullOrEmpty(cipher))
+		string value = Load(prefKey);
+		if(string.IsNullOrEmpty(value))
 		{
 			return 0;
 		}
 		// int.Parse throws on non-integer text such as "1.0.0" or "true".
-		return int.Parse(cipher.ToString());
+		return int.Parse(value);
 		
 	}
 	
@@ -113,10 +113,10 @@ public class PlayerPrefsPlus : MonoBehaviour
 	
 	public float GetFloat(string prefKey)
 	{
-		string cipher = Load(prefKey);
-		if(string.IsNullOrEmpty(cipher))
+		string value = Load(prefKey);
+		if(string.IsNullOrEmpty(value))
 			return 0;
-		return float.Parse(cipher);
+		return float.Parse(value);
 	}
 	
 	public void SetBool (string prefKey, bool value)
@@ -126,12 +126,12 @@ public class PlayerPrefsPlus : MonoBehaviour
 	
 	public bool GetBool(string prefKey) 
 	{
-		string cipher = Load(prefKey);
-		if(string.IsNullOrEmpty(cipher))
+		string value = Load(prefKey);
+		if(string.IsNullOrEmpty(value))
 			return false;
 		// bool.Parse accepts only "true" or "false" in any case, so keys seeded with "0" or "1"
 		// throw here.
-		return bool.Parse(cipher);
+		return bool.Parse(value);
 	}
 
 	public void ResetAll()

@@ -9,7 +9,7 @@ public class RayTutController : MonoBehaviour {
 
 	private EState _state;
 
-	private int prevRandDamage = -1;
+	private int prevRandState = -1;
 
 	void Start() {
 		if(animatorRef == null) {
@@ -31,14 +31,14 @@ public class RayTutController : MonoBehaviour {
 
 	/// <summary>
 	/// Picks one of the three states, never the same as the last pick. The first pick is
-	/// unrestricted because prevRandDamage starts at -1.
+	/// unrestricted because prevRandState starts at -1.
 	/// </summary>
 	private EState SetRandState() {
 		int v_currRand = Random.Range(0, 3);
-		while (prevRandDamage == v_currRand) {
+		while (prevRandState == v_currRand) {
 			v_currRand = Random.Range(0, 3);
 		}
-		prevRandDamage = v_currRand;
+		prevRandState = v_currRand;
 		Debug.Log("Idle: " + (EState) v_currRand);
 		return (EState) v_currRand;
 	}
