@@ -41,11 +41,10 @@ public class EnemyMovement : MonoBehaviour
 		else if(enemyControllerRef.EnemyState == EEnemyState.ENEMY_STATE_ATTACK) 
 		{
 			//direction
-			Quaternion targetRot = Quaternion.identity;
 			// Includes the vertical offset, so height differences tilt the enemy.
 			Vector3 looPos = (playerRef.position - this.transform.position).normalized;
 
-			targetRot = Quaternion.LookRotation(looPos, Vector3.up);
+			Quaternion targetRot = Quaternion.LookRotation(looPos, Vector3.up);
 			// Turns toward the player at a rate tied to frame time instead of snapping.
 			this.transform.rotation = Quaternion.Slerp(this.transform.rotation, targetRot, Time.deltaTime * 2);
 		}

@@ -151,7 +151,7 @@ public class EnemyTutHealth : MonoBehaviour {
 
 		enemyControllerRef.EnemyState = EEnemyState.ENEMY_STATE_DIE;
 
-		if (PlayerPrefsPlus.Instance.GetBool(EKeys.KEY_SFX.ToString()) == true) {
+		if (PlayerPrefsPlus.Instance.GetBool(EKeys.KEY_SFX.ToString())) {
 			if(transform.root.tag.Equals("EnemyZom")) {
 				// The clip is an offset from the first enum member, so the variants must stay
 				// consecutive in EGameSfx. Range(0, 4) picks one of four.

@@ -38,9 +38,8 @@ public class EnemyTutMovement : MonoBehaviour {
 			// The destination is refreshed every frame so the agent follows a moving player.
 			SetDestination(playerRef.position);
 		} else if (enemyControllerRef.EnemyState == EEnemyState.ENEMY_STATE_ATTACK) {
-			Quaternion _lookRotation = Quaternion.identity;
 			Vector3 _direction = (playerRef.position - transform.position).normalized;
-			_lookRotation = Quaternion.LookRotation (_direction, Vector3.up);
+			Quaternion _lookRotation = Quaternion.LookRotation (_direction, Vector3.up);
 			// A factor of deltaTime × 2 closes about 3% of the remaining angle per frame at 60
 			// fps.
 			transform.rotation = Quaternion.Slerp (transform.rotation, _lookRotation, Time.deltaTime * 2.0f);
@@ -77,7 +76,7 @@ public class EnemyTutMovement : MonoBehaviour {
 			CancelInvoke();
 			navMeshAgentRef.Stop();
 			Invoke("InvokeGoIdle", 0.10f);
-			Invoke("InvokeDamageDone", (float) stopTime);
+			Invoke("InvokeDamageDone", stopTime);
 			break;
 
 		case EEnemyState.ENEMY_STATE_DIE:

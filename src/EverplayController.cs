@@ -24,9 +24,7 @@ public class EverplayController : MonoBehaviour {
 
 	public bool isValidPlatform(){
 
-		bool _isValid = false;
-
-		return(_isValid);
+		return false;
 	}
 
 

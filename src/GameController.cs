@@ -342,25 +342,25 @@ public class GameController : MonoBehaviour {
     void PlaySpawnSound(GameObject _obj) {
         // Roughly half of spawns get a sound: Random.Range with ints excludes the upper bound, so
         // 0..4 of 0..9 passes, a 5 in 10 chance.
-        bool play = (Random.Range(0, 10) < 5) ? true : false;
+        bool play = Random.Range(0, 10) < 5;
 
         if (play && PlayerPrefsPlus.Instance.GetBool(EKeys.KEY_SFX.ToString())) {
             if(_obj.transform.root.tag.Equals("EnemyZom")) {
                 // Picks any clip from ZOM1 to ZOM9 inclusive; the +1 is needed because the integer
                 // Random.Range excludes its maximum. This relies on those enum values being
                 // contiguous.
-                EGameSfx sfxId = (EGameSfx)((int)EGameSfx.SOUND_SFX_MONSTER_ZOM1 + Random.Range(0, ((int)EGameSfx.SOUND_SFX_MONSTER_ZOM9 - (int)EGameSfx.SOUND_SFX_MONSTER_ZOM1) + 1));
+                EGameSfx sfxId = EGameSfx.SOUND_SFX_MONSTER_ZOM1 + Random.Range(0, (EGameSfx.SOUND_SFX_MONSTER_ZOM9 - EGameSfx.SOUND_SFX_MONSTER_ZOM1) + 1);
                 SoundManager.Instance.PlaySfxOneShot(sfxId);
             } else if (_obj.transform.root.tag.Equals("EnemySlime")) {
-                EGameSfx sfxId = (EGameSfx) ((int)EGameSfx.SOUND_SFX_SLIME1 + Random.Range(0, ((int)EGameSfx.SOUND_SFX_SLIME2 - (int)EGameSfx.SOUND_SFX_SLIME1) + 1));
+                EGameSfx sfxId = EGameSfx.SOUND_SFX_SLIME1 + Random.Range(0, (EGameSfx.SOUND_SFX_SLIME2 - EGameSfx.SOUND_SFX_SLIME1) + 1);
                 SoundManager.Instance.PlaySfxOneShot(sfxId);
             } else if (_obj.transform.root.tag.Equals("EnemyBat")) {
                 // Bats reuse the slime clip range, choosing one of three consecutive values
                 // starting at SLIME1.
-                EGameSfx sfxId = (EGameSfx)((int)EGameSfx.SOUND_SFX_SLIME1 + Random.Range(0, 3));
+                EGameSfx sfxId = EGameSfx.SOUND_SFX_SLIME1 + Random.Range(0, 3);
                 SoundManager.Instance.PlaySfxOneShot(sfxId);
             } else if (_obj.transform.root.tag.Equals("EnemySpider")) {
-                EGameSfx sfxId = (EGameSfx)((int)EGameSfx.SOUND_SFX_SLIME1 + Random.Range(0, 3));
+                EGameSfx sfxId = EGameSfx.SOUND_SFX_SLIME1 + Random.Range(0, 3);
                 SoundManager.Instance.PlaySfxOneShot(sfxId);
             }
         }
