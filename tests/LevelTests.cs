@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 8 and 10 to 15: the dream map and the levels.</summary>
+/// <summary>The dream map and the levels.</summary>
 public class LevelTests
 {
 	static LevelBase Mission { get { return GameManager.Instance.LevelManagerRef.GetLevelInfoByIndex(0); } }

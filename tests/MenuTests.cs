@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 5, 6 and 7: menu, settings, language.</summary>
+/// <summary>Menu, settings, language.</summary>
 public class MenuTests
 {
 	[Fact]

@@ -4,7 +4,7 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 20: the service controllers on the boot object, called as the start does.</summary>
+/// <summary>The service controllers on the boot object, called as the start does.</summary>
 public class ServiceTests
 {
 	[Fact]

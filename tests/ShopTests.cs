@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 16 to 19: gun shop, in-app shop, achievements and character stats screens.</summary>
+/// <summary>Gun shop, in-app shop, achievements and character stats screens.</summary>
 public class ShopTests
 {
 	static string Text(string name) { return Game.Find(name).GetComponent<Text>().text; }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1, 2, 3 and 9: first start, intro video, splash, loading screen.</summary>
+/// <summary>First start, intro video, splash, loading screen.</summary>
 public class StartTests
 {
 	[Fact]

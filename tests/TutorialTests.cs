@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 4: the tutorial.</summary>
+/// <summary>The tutorial.</summary>
 public class TutorialTests
 {
 	/// <summary>A first start through the splash to the tutorial, and on to its spawned enemy.</summary>

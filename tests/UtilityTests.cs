@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 21: the utility components and the decorations.</summary>
+/// <summary>The utility components and the decorations.</summary>
 public class UtilityTests
 {
 	[Fact]
