@@ -42,9 +42,9 @@ public class EnemyMovement : MonoBehaviour
 		{
 			//direction
 			// Includes the vertical offset, so height differences tilt the enemy.
-			Vector3 looPos = (playerRef.position - this.transform.position).normalized;
+			Vector3 lookPos = (playerRef.position - this.transform.position).normalized;
 
-			Quaternion targetRot = Quaternion.LookRotation(looPos, Vector3.up);
+			Quaternion targetRot = Quaternion.LookRotation(lookPos, Vector3.up);
 			// Turns toward the player at a rate tied to frame time instead of snapping.
 			this.transform.rotation = Quaternion.Slerp(this.transform.rotation, targetRot, Time.deltaTime * 2);
 		}

@@ -77,7 +77,7 @@ public class EverplayController : MonoBehaviour {
 			Everyplay.StopRecording();
 	}
 
-	public void setMedataData(Dictionary<string, object> metadata){
+	public void setMetadata(Dictionary<string, object> metadata){
 
 		if(isValidPlatform())	
 			Everyplay.SetMetadata(metadata);

@@ -425,18 +425,18 @@ public class GameController : MonoBehaviour {
     int EnemySpawnCount() {
         int playerLevel = PlayerPrefsPlus.Instance.GetInt(EKeys.KEY_PLAYER_LEVEL.ToString());
 
-        int spwnLength = 0;
+        int spawnLength = 0;
         if(playerLevel > 0 && playerLevel <= 2) {
-            spwnLength = (int)EEnemyLevel.ENEMY_LEVEL_ZOM2;
+            spawnLength = (int)EEnemyLevel.ENEMY_LEVEL_ZOM2;
         } else if(playerLevel > 2 && playerLevel <= 6) {
-            spwnLength = (int)EEnemyLevel.ENEMY_LEVEL_BAT5;
+            spawnLength = (int)EEnemyLevel.ENEMY_LEVEL_BAT5;
         } else if(playerLevel > 6 && playerLevel <= 10) {
-            spwnLength = (int)EEnemyLevel.ENEMY_LEVEL_DIRTMONSTER7;
+            spawnLength = (int)EEnemyLevel.ENEMY_LEVEL_DIRTMONSTER7;
         } else {
-            spwnLength = enemyBase.enemyPrefab.Length;
+            spawnLength = enemyBase.enemyPrefab.Length;
         }
 
-        return spwnLength;
+        return spawnLength;
     }
 
     Vector3 GetRandomEnemySpawnPosition() {
@@ -618,7 +618,7 @@ public class GameController : MonoBehaviour {
         if (EverplayController.controller != null && EverplayController.controller.isValidPlatform()
             && EverplayController.controller.isRecording()) {
             // The same dictionary sent to Unity analytics is attached as the clip metadata.
-            EverplayController.controller.setMedataData(dict);
+            EverplayController.controller.setMetadata(dict);
             EverplayController.controller.stopRecording();
         }
 

@@ -244,7 +244,7 @@ public class MapController : MonoBehaviour {
 
         // The scene id, not the slot index, is bound here; PlayLevelClicked finds the level again
         // by scene, so each scene can stand for only one mission.
-        AddListner(btn, (int)_sceneId);
+        AddListener(btn, (int)_sceneId);
                 
         Image btnImage = btn.transform.FindChild("ImageLoc").GetComponent<Image>();
         btnImage.sprite = GetValidButtonSprite(_sceneId);
@@ -253,7 +253,7 @@ public class MapController : MonoBehaviour {
         txt.text = GetValidMode(_mode);
     }
 
-    void AddListner(Button _btn, int _val)
+    void AddListener(Button _btn, int _val)
     {
         _btn.onClick.AddListener(() => PlayLevelClicked(_val));
     }
@@ -407,15 +407,15 @@ public class MapController : MonoBehaviour {
     {
         LevelBase[] tempLevel = GameManager.Instance.LevelManagerRef.GetAllLevelInfo();
 
-        bool bIsBossAvaialable = false;
+        bool bIsBossAvailable = false;
         for (int i = 0; i < missionCount; i++)
         {
             if(tempLevel[i].isBossMode)
             {
-                bIsBossAvaialable = true;
+                bIsBossAvailable = true;
             }
         }
-        return bIsBossAvaialable;
+        return bIsBossAvailable;
     }
 
     /// <summary>
